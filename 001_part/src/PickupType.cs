@@ -1,0 +1,11 @@
+using System;
+
+/// <summary>
+/// An enum of pickup kinds, Health and Rocket.
+/// </summary>
+[Serializable]
+public enum PickupType
+{
+	Health,
+	Rocket
+}

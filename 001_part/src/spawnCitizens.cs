@@ -1,0 +1,124 @@
+using System;
+using UnityEngine;
+using UnityScript.Lang;
+using Boo.Lang.Runtime;
+
+/// <summary>
+/// Spawns citizens one at a time under this transform, each with a random face texture from
+/// Resources/Citizens, a random tint and a random scale.
+/// </summary>
+[Serializable]
+public class spawnCitizens : MonoBehaviour
+{
+	public bool demoMode;
+
+	public bool spawnerEnabled;
+
+	public GameObject citizenPrefab;
+
+	public int pauseTime = 5;
+
+	public int maxAmount = 20;
+
+	private int y;
+
+	public int spawnedAmount;
+
+	public float randomSpawnPositionOffset = 1f;
+
+	public bool intervalSpawning;
+
+	public GameObject theFugitive;
+
+	public GUITexture fugitiveHUD;
+
+	public object[] cloneBitmap = Resources.LoadAll("Citizens", typeof(Texture2D));
+
+	public UnityScript.Lang.Array citizensArray;
+
+	public GameObject fader;
+
+	private object faderCtrl;
+
+	public void Start()
+	{
+		if ((UnityEngine.Object) fader != (UnityEngine.Object) null)
+		{
+			faderCtrl = fader.GetComponent("gameStart");
+		}
+		// The list is copied so the fugitive's face can be removed without touching the loaded
+		// resources.
+		citizensArray = new UnityScript.Lang.Array(cloneBitmap);
+		// Demo mode and the bonus level keep every face in the pool and pick no fugitive.
+		if (demoMode || Application.loadedLevelName == "lvl_bonus")
+		{
+			return;
+		}
+		if (Application.loadedLevelName != "lvl_00003")
+		{
+			// The fugitive's face is taken out of the pool, so no spawned citizen can share it.
+			int index = UnityEngine.Random.Range(0, citizensArray.length);
+			theFugitive.renderer.material.mainTexture = (Texture) RuntimeServices.Coerce(citizensArray[index], typeof(Texture));
+			fugitiveHUD.texture = (Texture) RuntimeServices.Coerce(citizensArray[index], typeof(Texture));
+			citizensArray.RemoveAt(index);
+		}
+	}
+
+	public void Update()
+	{
+		spawnCitizens obj = this;
+		if (spawnerEnabled)
+		{
+			// The first pass spawns at once because the counter starts at zero; after that one
+			// citizen spawns every pauseTime + 1 frames until maxAmount is reached.
+			if ((y > pauseTime && spawnedAmount < maxAmount) || y == 0)
+			{
+				obj.db();
+				y = 1;
+			}
+			y++;
+		}
+		// This compares the frame counter, not spawnedAmount, with maxAmount, so spawning is only
+		// reported complete on a frame when the counter equals maxAmount.
+		if (y != maxAmount)
+		{
+			return;
+		}
+		spawnerEnabled = false;
+		if ((UnityEngine.Object) fader != (UnityEngine.Object) null)
+		{
+			object obj2 = faderCtrl;
+			RuntimeServices.SetProperty(obj2, "spawnComplete", true);
+		}
+	}
+
+	public void db()
+	{
+		GameObject gameObject = null;
+		// Range takes its bounds in either order, so the offset is within plus or minus
+		// randomSpawnPositionOffset on X and Z.
+		Vector3 trans = new Vector3(UnityEngine.Random.Range(randomSpawnPositionOffset, randomSpawnPositionOffset * -1), 0f, UnityEngine.Random.Range(randomSpawnPositionOffset, randomSpawnPositionOffset * -1));
+		Color color = new Color(UnityEngine.Random.Range(0f, 1f), UnityEngine.Random.Range(0f, 1f), UnityEngine.Random.Range(0f, 1f), 1f);
+		gameObject = (GameObject) UnityEngine.Object.Instantiate(citizenPrefab, transform.position, transform.rotation);
+		object obj = gameObject.gameObject.GetComponentInChildren(typeof(Renderer));
+		object right = citizensArray[UnityEngine.Random.Range(0, citizensArray.length)];
+		object obj2 = RuntimeServices.GetProperty(obj, "material");
+		RuntimeServices.SetProperty(obj2, "mainTexture", right);
+		// Material and transform are reached through late-bound calls, so the changed values are
+		// written back to the renderer here.
+		UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[1] {
+			new UnityRuntimeServices.MemberValueTypeChange(obj, "material", obj2)
+		});
+		// Scales the prefab's own size by a factor from 1.2 to 2.2.
+		object right2 = RuntimeServices.InvokeBinaryOperator("op_Multiply", RuntimeServices.GetProperty(RuntimeServices.GetProperty(obj, "transform"), "localScale"), UnityEngine.Random.Range(1.2f, 2.2f));
+		object obj3 = RuntimeServices.GetProperty(obj, "transform");
+		RuntimeServices.SetProperty(obj3, "localScale", right2);
+		UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[1] {
+			new UnityRuntimeServices.MemberValueTypeChange(obj, "transform", obj3)
+		});
+		gameObject.transform.parent = transform;
+		// Translate runs after parenting and moves along the spawner's local axes.
+		gameObject.transform.Translate(trans);
+		spawnedAmount++;
+	}
+}
