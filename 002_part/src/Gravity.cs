@@ -3,6 +3,8 @@ using UnityEngine;
 
 public partial class Gravity : MonoBehaviour
 {
+    static float range;
+
     static Gravity()
     {
         range = 1000f;
