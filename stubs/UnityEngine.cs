@@ -384,7 +384,7 @@ namespace UnityEngine
 	/// <summary>The engine's loop, which the host runs frame by frame.</summary>
 	public static class Engine
 	{
-		internal static List<GameObject> scene = new List<GameObject>();
+		public static List<GameObject> scene = new List<GameObject>();
 
 		private static HashSet<Component> started = new HashSet<Component>();
 

@@ -104,6 +104,7 @@ public class spawnCitizens : MonoBehaviour
 		object right = citizensArray[UnityEngine.Random.Range(0, citizensArray.length)];
 		object obj2 = RuntimeServices.GetProperty(obj, "material");
 		RuntimeServices.SetProperty(obj2, "mainTexture", right);
+		RuntimeServices.SetProperty(obj2, "color", color);
 		// Material and transform are reached through late-bound calls, so the changed values are
 		// written back to the renderer here.
 		UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[1] {
