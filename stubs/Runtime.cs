@@ -1,5 +1,5 @@
 // Small working replacement for the runtime libraries that compiled UnityScript calls: Boo's
-// RuntimeServices (late-bound members and operators) and UnityScript.Lang (Array and value type write-back).
+// RuntimeServices and UnityScript.Lang.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -8,7 +8,6 @@ namespace Boo.Lang.Runtime
 {
 	public static class RuntimeServices
 	{
-		/// <summary>Reads a property or, failing that, a field.</summary>
 		public static object GetProperty(object target, string name)
 		{
 			PropertyInfo property = target.GetType().GetProperty(name);
@@ -31,7 +30,6 @@ namespace Boo.Lang.Runtime
 
 		public static object Coerce(object value, Type toType) => value == null || toType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, toType);
 
-		/// <summary>Calls the operator method of the left or the right operand's type.</summary>
 		public static object InvokeBinaryOperator(string operatorName, object lhs, object rhs)
 		{
 			Type[] types = { lhs.GetType(), rhs.GetType() };
@@ -73,7 +71,6 @@ namespace UnityScript.Lang
 			}
 		}
 
-		/// <summary>Writes each changed value type back to the member it was read from.</summary>
 		public static void PropagateValueTypeChanges(ValueTypeChange[] changes)
 		{
 			foreach (ValueTypeChange change in changes)

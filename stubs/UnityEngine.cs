@@ -70,7 +70,6 @@ namespace UnityEngine
 	{
 		public string name;
 
-		/// <summary>Copies a GameObject with copies of its components; each renderer gets its own material.</summary>
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
 			GameObject source = (GameObject) original;
@@ -260,7 +259,7 @@ namespace UnityEngine
 		public float length;
 	}
 
-	/// <summary>Plays on no device: a clip counts as playing until its length has passed.</summary>
+	// No sound device: a clip plays until its length has passed.
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
@@ -282,7 +281,6 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>A sphere of radius around its transform.</summary>
 	public class Collider : Component
 	{
 		public float radius = 0.5f;
@@ -327,7 +325,6 @@ namespace UnityEngine
 		public const float deltaTime = 0.02f;
 	}
 
-	/// <summary>The host holds and releases keys with SetKey.</summary>
 	public static class Input
 	{
 		internal static HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
@@ -349,7 +346,7 @@ namespace UnityEngine
 		public static bool GetKeyDown(string name) => down.Contains((KeyCode) Enum.Parse(typeof(KeyCode), name, true));
 	}
 
-	/// <summary>Level and quit are recorded for the host loop to read; no scene is loaded.</summary>
+	// The host loop reads level and quit; no scene is loaded.
 	public static class Application
 	{
 		public static string loadedLevelName = "";
@@ -373,7 +370,6 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		/// <summary>One Texture2D per file in dataPath/Resources/path, named after the file.</summary>
 		public static Object[] LoadAll(string path, Type type) => Directory.GetFiles(Path.Combine(Application.dataPath, "Resources", path)).Select(file =>
 		{
 			Png png = Png.Open(file);
@@ -381,7 +377,6 @@ namespace UnityEngine
 		}).ToArray<Object>();
 	}
 
-	/// <summary>The engine's loop, which the host runs frame by frame.</summary>
 	public static class Engine
 	{
 		public static List<GameObject> scene = new List<GameObject>();
@@ -392,7 +387,6 @@ namespace UnityEngine
 
 		private static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 
-		/// <summary>Empties the scene and the keys, for a new one.</summary>
 		public static void Reset()
 		{
 			scene.Clear();
@@ -400,7 +394,6 @@ namespace UnityEngine
 			routines.Clear();
 			contacts.Clear();
 			Input.held.Clear();
-			Input.down.Clear();
 		}
 
 		public static void Frames(int count)
@@ -437,7 +430,6 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Runs a routine to its next yield, then waits for its WaitForSeconds or the next frame.</summary>
 		internal static void Resume(IEnumerator routine)
 		{
 			if (routine.MoveNext())

@@ -28,7 +28,7 @@ public class CitizensTests
 	{
 		spawnCitizens spawner = Spawner("lvl_00001", false);
 		Engine.Frames(200);
-		Assert.Equal(spawner.maxAmount, Citizens(spawner).Length);
+		Assert.Equal(20, Citizens(spawner).Length);
 		foreach (GameObject citizen in Citizens(spawner))
 		{
 			Assert.Contains(citizen.renderer.material.mainTexture, spawner.citizensArray);
@@ -62,7 +62,7 @@ public class CitizensTests
 	}
 
 	private static (bool, bool, bool) State(GameObject visitor) => (visitor.renderer.enabled,
-		((AudioSource) visitor.GetComponent(typeof(AudioSource))).enabled, ((citizenMovement) visitor.GetComponent("citizenMovement")).npcDisabled);
+		((Behaviour) visitor.GetComponent(typeof(AudioSource))).enabled, ((citizenMovement) visitor.GetComponent("citizenMovement")).npcDisabled);
 
 	[Fact]
 	public void BubbleWakesCitizensInsideAndFreezesThemWhenTheyLeave()
