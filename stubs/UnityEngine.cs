@@ -23,6 +23,8 @@ namespace UnityEngine
 
 		public float sqrMagnitude => x * x + y * y + z * z;
 
+		public float magnitude => MathF.Sqrt(sqrMagnitude);
+
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);

@@ -19,8 +19,8 @@ public class GravityTests
 		sun.mass = 10f;
 		sun.gameObject.AddComponent<Gravity>();
 		Engine.Frames(1);
-		// (difference / sqrMagnitude) * mass = -1, over one 0.02 s frame on a body of mass 1.
-		Assert.Equal(-0.02f, near.velocity.x, 5);
+		// Pull = mass / r^2 = -0.1, over one 0.02 s frame on a body of mass 1.
+		Assert.Equal(-0.002f, near.velocity.x, 5);
 		Assert.Equal(default(Vector3), sun.velocity);
 		Assert.Equal(default(Vector3), far.velocity);
 	}

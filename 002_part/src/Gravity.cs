@@ -33,7 +33,7 @@ public partial class Gravity : MonoBehaviour
                 affectedRigidbodies.Add(rigidbody);
 
                 Vector3 difference = transform.position - c.transform.position;
-                rigidbody.AddForce((difference / (difference.sqrMagnitude)) * this.rigidbody.mass);
+                rigidbody.AddForce((difference / (difference.sqrMagnitude * difference.magnitude)) * this.rigidbody.mass);
             }
         }
     }
