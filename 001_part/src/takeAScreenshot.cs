@@ -31,6 +31,7 @@ public class takeAScreenshot : MonoBehaviour
 		camera.targetTexture = null;
 		UnityEngine.Object.Destroy(renderTexture);
 		byte[] bytes = texture2D.EncodeToPNG();
+		UnityEngine.Object.Destroy(texture2D);
 		// The file name is the data path with the time appended directly, with no separator, so
 		// two shots in the same second overwrite each other.
 		File.WriteAllBytes(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Application.dataPath, DateTime.Now.ToString("dd-MM-yyyy_HH-mm-ss")), ".png"), bytes);
