@@ -28,16 +28,12 @@ namespace Boo.Lang.Runtime
 			return value;
 		}
 
-		public static object Coerce(object value, Type toType) => value == null || toType.IsInstanceOfType(value) ? value : Convert.ChangeType(value, toType);
-
 		public static object InvokeBinaryOperator(string operatorName, object lhs, object rhs)
 		{
 			Type[] types = { lhs.GetType(), rhs.GetType() };
 			MethodInfo method = types[0].GetMethod(operatorName, types) ?? types[1].GetMethod(operatorName, types);
 			return method.Invoke(null, new[] { lhs, rhs });
 		}
-
-		public static string op_Addition(string lhs, string rhs) => lhs + rhs;
 	}
 }
 

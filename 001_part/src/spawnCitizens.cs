@@ -42,7 +42,7 @@ public class spawnCitizens : MonoBehaviour
 
 	public void Start()
 	{
-		if ((UnityEngine.Object) fader != (UnityEngine.Object) null)
+		if (fader != null)
 		{
 			faderCtrl = fader.GetComponent("gameStart");
 		}
@@ -58,22 +58,21 @@ public class spawnCitizens : MonoBehaviour
 		{
 			// The fugitive's face is taken out of the pool, so no spawned citizen can share it.
 			int index = UnityEngine.Random.Range(0, citizensArray.length);
-			theFugitive.renderer.material.mainTexture = (Texture) RuntimeServices.Coerce(citizensArray[index], typeof(Texture));
-			fugitiveHUD.texture = (Texture) RuntimeServices.Coerce(citizensArray[index], typeof(Texture));
+			theFugitive.renderer.material.mainTexture = (Texture) citizensArray[index];
+			fugitiveHUD.texture = (Texture) citizensArray[index];
 			citizensArray.RemoveAt(index);
 		}
 	}
 
 	public void Update()
 	{
-		spawnCitizens obj = this;
 		if (spawnerEnabled)
 		{
 			// The first pass spawns at once because the counter starts at zero; after that one
 			// citizen spawns every pauseTime + 1 frames until maxAmount is reached.
 			if ((y > pauseTime && spawnedAmount < maxAmount) || y == 0)
 			{
-				obj.db();
+				db();
 				y = 1;
 			}
 			y++;
@@ -85,36 +84,34 @@ public class spawnCitizens : MonoBehaviour
 			return;
 		}
 		spawnerEnabled = false;
-		if ((UnityEngine.Object) fader != (UnityEngine.Object) null)
+		if (fader != null)
 		{
-			object obj2 = faderCtrl;
-			RuntimeServices.SetProperty(obj2, "spawnComplete", true);
+			RuntimeServices.SetProperty(faderCtrl, "spawnComplete", true);
 		}
 	}
 
 	public void db()
 	{
-		GameObject gameObject = null;
 		// Range takes its bounds in either order, so the offset is within plus or minus
 		// randomSpawnPositionOffset on X and Z.
-		Vector3 trans = new Vector3(UnityEngine.Random.Range(randomSpawnPositionOffset, randomSpawnPositionOffset * -1), 0f, UnityEngine.Random.Range(randomSpawnPositionOffset, randomSpawnPositionOffset * -1));
+		Vector3 trans = new Vector3(UnityEngine.Random.Range(randomSpawnPositionOffset, -randomSpawnPositionOffset), 0f, UnityEngine.Random.Range(randomSpawnPositionOffset, -randomSpawnPositionOffset));
 		Color color = new Color(UnityEngine.Random.Range(0f, 1f), UnityEngine.Random.Range(0f, 1f), UnityEngine.Random.Range(0f, 1f), 1f);
-		gameObject = (GameObject) UnityEngine.Object.Instantiate(citizenPrefab, transform.position, transform.rotation);
-		object obj = gameObject.gameObject.GetComponentInChildren(typeof(Renderer));
+		GameObject gameObject = (GameObject) UnityEngine.Object.Instantiate(citizenPrefab, transform.position, transform.rotation);
+		object obj = gameObject.GetComponentInChildren(typeof(Renderer));
 		object right = citizensArray[UnityEngine.Random.Range(0, citizensArray.length)];
 		object obj2 = RuntimeServices.GetProperty(obj, "material");
 		RuntimeServices.SetProperty(obj2, "mainTexture", right);
 		RuntimeServices.SetProperty(obj2, "color", color);
 		// Material and transform are reached through late-bound calls, so the changed values are
 		// written back to the renderer here.
-		UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[1] {
+		UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] {
 			new UnityRuntimeServices.MemberValueTypeChange(obj, "material", obj2)
 		});
 		// Scales the prefab's own size by a factor from 1.2 to 2.2.
 		object right2 = RuntimeServices.InvokeBinaryOperator("op_Multiply", RuntimeServices.GetProperty(RuntimeServices.GetProperty(obj, "transform"), "localScale"), UnityEngine.Random.Range(1.2f, 2.2f));
 		object obj3 = RuntimeServices.GetProperty(obj, "transform");
 		RuntimeServices.SetProperty(obj3, "localScale", right2);
-		UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[1] {
+		UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] {
 			new UnityRuntimeServices.MemberValueTypeChange(obj, "transform", obj3)
 		});
 		gameObject.transform.parent = transform;

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using UnityEngine;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class takeAScreenshot : MonoBehaviour
@@ -34,6 +33,6 @@ public class takeAScreenshot : MonoBehaviour
 		UnityEngine.Object.Destroy(texture2D);
 		// The file name is the data path with the time appended directly, with no separator, so
 		// two shots in the same second overwrite each other.
-		File.WriteAllBytes(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Application.dataPath, DateTime.Now.ToString("dd-MM-yyyy_HH-mm-ss")), ".png"), bytes);
+		File.WriteAllBytes(Application.dataPath + DateTime.Now.ToString("dd-MM-yyyy_HH-mm-ss") + ".png", bytes);
 	}
 }

@@ -14,8 +14,7 @@ public class triggerBubble : MonoBehaviour
 		{
 			RuntimeServices.SetProperty(hit.GetComponent(typeof(Renderer)), "enabled", true);
 			RuntimeServices.SetProperty(hit.GetComponent(typeof(AudioSource)), "enabled", true);
-			object obj = hit.GetComponent("citizenMovement");
-			RuntimeServices.SetProperty(obj, "npcDisabled", false);
+			RuntimeServices.SetProperty(hit.GetComponent("citizenMovement"), "npcDisabled", false);
 		}
 	}
 
@@ -29,8 +28,7 @@ public class triggerBubble : MonoBehaviour
 		{
 			hit.renderer.enabled = true;
 			RuntimeServices.SetProperty(hit.GetComponent(typeof(AudioSource)), "enabled", true);
-			object obj = hit.GetComponent("citizenMovement");
-			RuntimeServices.SetProperty(obj, "npcDisabled", false);
+			RuntimeServices.SetProperty(hit.GetComponent("citizenMovement"), "npcDisabled", false);
 		}
 	}
 
@@ -41,8 +39,7 @@ public class triggerBubble : MonoBehaviour
 			// Leaving the trigger hides, silences and freezes the citizen.
 			RuntimeServices.SetProperty(hit.GetComponent(typeof(Renderer)), "enabled", false);
 			RuntimeServices.SetProperty(hit.GetComponent(typeof(AudioSource)), "enabled", false);
-			object obj = hit.GetComponent("citizenMovement");
-			RuntimeServices.SetProperty(obj, "npcDisabled", true);
+			RuntimeServices.SetProperty(hit.GetComponent("citizenMovement"), "npcDisabled", true);
 		}
 	}
 }

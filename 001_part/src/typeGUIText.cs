@@ -19,17 +19,16 @@ public class typeGUIText : MonoBehaviour
 
 	public void Start()
 	{
-		typeGUIText obj = this;
-		if ((UnityEngine.Object) fugitiveDisplay != (UnityEngine.Object) null)
+		if (fugitiveDisplay != null)
 		{
 			fugitiveDisplay.active = false;
 		}
-		if ((UnityEngine.Object) loadText != (UnityEngine.Object) null)
+		if (loadText != null)
 		{
 			loadText.active = false;
 		}
 		guiText.text = string.Empty;
-		StartCoroutine(obj.TypeText());
+		StartCoroutine(TypeText());
 	}
 
 	/// <summary>
@@ -45,7 +44,7 @@ public class typeGUIText : MonoBehaviour
 			if (letter == word.Length - 1)
 			{
 				audio.clip = completeSound;
-				if ((UnityEngine.Object) loadText != (UnityEngine.Object) null)
+				if (loadText != null)
 				{
 					loadText.active = true;
 				}
@@ -56,7 +55,7 @@ public class typeGUIText : MonoBehaviour
 			}
 			// The fugitive display appears once typing reaches index 131, which only happens for
 			// words longer than 131 characters.
-			if (letter == 131 && (UnityEngine.Object) fugitiveDisplay != (UnityEngine.Object) null)
+			if (letter == 131 && fugitiveDisplay != null)
 			{
 				fugitiveDisplay.active = true;
 			}

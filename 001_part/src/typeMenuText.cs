@@ -45,23 +45,21 @@ public class typeMenuText : MonoBehaviour
 
 	public void Start()
 	{
-		typeMenuText obj = this;
-		if ((UnityEngine.Object) fugitiveDisplay != (UnityEngine.Object) null)
+		if (fugitiveDisplay != null)
 		{
 			fugitiveDisplay.active = false;
 		}
-		if ((UnityEngine.Object) loadText != (UnityEngine.Object) null)
+		if (loadText != null)
 		{
 			loadText.active = false;
 		}
 		guiText.text = string.Empty;
 		word = mainText;
-		StartCoroutine(obj.TypeText());
+		StartCoroutine(TypeText());
 	}
 
 	public void Update()
 	{
-		typeMenuText obj = this;
 		// After pressing 1 or 5, the action waits 40 frames so the switch sound can play.
 		if (load)
 		{
@@ -101,7 +99,7 @@ public class typeMenuText : MonoBehaviour
 					audioPlayer.PlayOneShot(switchSound);
 				}
 				notInMainMenu = true;
-				StartCoroutine(obj.TypeText());
+				StartCoroutine(TypeText());
 			}
 			if (Input.GetKey(KeyCode.Alpha3) && !notInMainMenu && doneTyping)
 			{
@@ -111,7 +109,7 @@ public class typeMenuText : MonoBehaviour
 					audioPlayer.PlayOneShot(switchSound);
 				}
 				notInMainMenu = true;
-				StartCoroutine(obj.TypeText());
+				StartCoroutine(TypeText());
 			}
 			if (Input.GetKey(KeyCode.Alpha4) && !notInMainMenu && doneTyping)
 			{
@@ -121,7 +119,7 @@ public class typeMenuText : MonoBehaviour
 					audioPlayer.PlayOneShot(switchSound);
 				}
 				notInMainMenu = true;
-				StartCoroutine(obj.TypeText());
+				StartCoroutine(TypeText());
 			}
 			if (Input.GetKey(KeyCode.Alpha5) && !notInMainMenu && doneTyping)
 			{
@@ -140,7 +138,7 @@ public class typeMenuText : MonoBehaviour
 					audioPlayer.PlayOneShot(switchSound);
 				}
 				notInMainMenu = false;
-				StartCoroutine(obj.TypeText());
+				StartCoroutine(TypeText());
 			}
 		}
 	}
@@ -157,7 +155,7 @@ public class typeMenuText : MonoBehaviour
 			{
 				audio.clip = completeSound;
 				doneTyping = true;
-				if ((UnityEngine.Object) loadText != (UnityEngine.Object) null)
+				if (loadText != null)
 				{
 					loadText.active = true;
 				}
