@@ -20,7 +20,7 @@ public class spawnCitizens : MonoBehaviour
 
 	public int maxAmount = 20;
 
-	private int y;
+	private int frameCounter;
 
 	public int spawnedAmount;
 
@@ -70,16 +70,16 @@ public class spawnCitizens : MonoBehaviour
 		{
 			// The first pass spawns at once because the counter starts at zero; after that one
 			// citizen spawns every pauseTime + 1 frames until maxAmount is reached.
-			if ((y > pauseTime && spawnedAmount < maxAmount) || y == 0)
+			if ((frameCounter > pauseTime && spawnedAmount < maxAmount) || frameCounter == 0)
 			{
 				db();
-				y = 1;
+				frameCounter = 1;
 			}
-			y++;
+			frameCounter++;
 		}
 		// This compares the frame counter, not spawnedAmount, with maxAmount, so spawning is only
 		// reported complete on a frame when the counter equals maxAmount.
-		if (y != maxAmount)
+		if (frameCounter != maxAmount)
 		{
 			return;
 		}
@@ -94,29 +94,29 @@ public class spawnCitizens : MonoBehaviour
 	{
 		// Range takes its bounds in either order, so the offset is within plus or minus
 		// randomSpawnPositionOffset on X and Z.
-		Vector3 trans = new Vector3(UnityEngine.Random.Range(randomSpawnPositionOffset, -randomSpawnPositionOffset), 0f, UnityEngine.Random.Range(randomSpawnPositionOffset, -randomSpawnPositionOffset));
+		Vector3 offset = new Vector3(UnityEngine.Random.Range(randomSpawnPositionOffset, -randomSpawnPositionOffset), 0f, UnityEngine.Random.Range(randomSpawnPositionOffset, -randomSpawnPositionOffset));
 		Color color = new Color(UnityEngine.Random.Range(0f, 1f), UnityEngine.Random.Range(0f, 1f), UnityEngine.Random.Range(0f, 1f), 1f);
-		GameObject gameObject = (GameObject) UnityEngine.Object.Instantiate(citizenPrefab, transform.position, transform.rotation);
-		object obj = gameObject.GetComponentInChildren(typeof(Renderer));
-		object right = citizensArray[UnityEngine.Random.Range(0, citizensArray.length)];
-		object obj2 = RuntimeServices.GetProperty(obj, "material");
-		RuntimeServices.SetProperty(obj2, "mainTexture", right);
-		RuntimeServices.SetProperty(obj2, "color", color);
+		GameObject citizen = (GameObject) UnityEngine.Object.Instantiate(citizenPrefab, transform.position, transform.rotation);
+		object citizenRenderer = citizen.GetComponentInChildren(typeof(Renderer));
+		object face = citizensArray[UnityEngine.Random.Range(0, citizensArray.length)];
+		object material = RuntimeServices.GetProperty(citizenRenderer, "material");
+		RuntimeServices.SetProperty(material, "mainTexture", face);
+		RuntimeServices.SetProperty(material, "color", color);
 		// Material and transform are reached through late-bound calls, so the changed values are
 		// written back to the renderer here.
 		UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] {
-			new UnityRuntimeServices.MemberValueTypeChange(obj, "material", obj2)
+			new UnityRuntimeServices.MemberValueTypeChange(citizenRenderer, "material", material)
 		});
 		// Scales the prefab's own size by a factor from 1.2 to 2.2.
-		object right2 = RuntimeServices.InvokeBinaryOperator("op_Multiply", RuntimeServices.GetProperty(RuntimeServices.GetProperty(obj, "transform"), "localScale"), UnityEngine.Random.Range(1.2f, 2.2f));
-		object obj3 = RuntimeServices.GetProperty(obj, "transform");
-		RuntimeServices.SetProperty(obj3, "localScale", right2);
+		object scale = RuntimeServices.InvokeBinaryOperator("op_Multiply", RuntimeServices.GetProperty(RuntimeServices.GetProperty(citizenRenderer, "transform"), "localScale"), UnityEngine.Random.Range(1.2f, 2.2f));
+		object rendererTransform = RuntimeServices.GetProperty(citizenRenderer, "transform");
+		RuntimeServices.SetProperty(rendererTransform, "localScale", scale);
 		UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] {
-			new UnityRuntimeServices.MemberValueTypeChange(obj, "transform", obj3)
+			new UnityRuntimeServices.MemberValueTypeChange(citizenRenderer, "transform", rendererTransform)
 		});
-		gameObject.transform.parent = transform;
+		citizen.transform.parent = transform;
 		// Translate runs after parenting and moves along the spawner's local axes.
-		gameObject.transform.Translate(trans);
+		citizen.transform.Translate(offset);
 		spawnedAmount++;
 	}
 }

@@ -39,9 +39,9 @@ public class typeMenuText : MonoBehaviour
 
 	private bool load;
 
-	private bool load2;
+	private bool quit;
 
-	private int hrng;
+	private int framesWaited;
 
 	public void Start()
 	{
@@ -63,16 +63,16 @@ public class typeMenuText : MonoBehaviour
 		// After pressing 1 or 5, the action waits 40 frames so the switch sound can play.
 		if (load)
 		{
-			hrng++;
-			if (hrng == 40)
+			framesWaited++;
+			if (framesWaited == 40)
 			{
 				Application.LoadLevel(1);
 			}
 		}
-		else if (load2)
+		else if (quit)
 		{
-			hrng++;
-			if (hrng == 40)
+			framesWaited++;
+			if (framesWaited == 40)
 			{
 				Application.Quit();
 			}
@@ -128,7 +128,7 @@ public class typeMenuText : MonoBehaviour
 					audioPlayer.PlayOneShot(switchSound);
 				}
 				guiText.text = string.Empty;
-				load2 = true;
+				quit = true;
 			}
 			if (Input.GetKey(KeyCode.Return) && notInMainMenu && doneTyping)
 			{
